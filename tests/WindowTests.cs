@@ -62,6 +62,7 @@ namespace Labs.Tests
                 Assert.True(lab3.Is(10, 10, (r, g, b) => r == 255 && g == 255 && b == 255));
                 Assert.True(lab3.Is(CylinderX, CylinderY, Emerald));
                 Assert.True(lab3.Is(SphereX, SphereY, Ruby));
+                Assert.True(lab3.Is(675, 483, Gold));
             }
         }
 

@@ -467,8 +467,8 @@ namespace Labs.Lab3 {
 			goldMaterial ();
 
             GL.BindVertexArray(mVAO_IDs[0]);
-            // The four ground vertices are drawn in their stored order as one quad.
-            GL.DrawArrays(PrimitiveType.Quads, 0, 4);
+            // The four ground vertices are drawn in their stored order as one triangle fan.
+            GL.DrawArrays(PrimitiveType.TriangleFan, 0, 4);
 
 			//for the cylinder and sphere
 			Matrix4 innerCS = mCylinModel * mGroundModel;
