@@ -81,6 +81,67 @@ namespace Labs.Tests
             }
         }
 
+        [Fact]
+        public void Lab3CameraKeysMoveTheView()
+        {
+            using (WindowDriver lab3 = Open("Lab3"))
+            {
+                int start = lab3.Column(CylinderY, Emerald);
+                lab3.Press('a', 20);
+                int moved = lab3.Column(CylinderY, Emerald);
+                Assert.True(moved > start + 40, start + " -> " + moved);
+                lab3.Press('q', 20);
+                Assert.True(Math.Abs(lab3.Column(CylinderY, Emerald) - moved) > 40);
+            }
+        }
+
+        [Fact]
+        public void Lab3GroundCarriesTheCylinderAndTheSphereSpinsInPlace()
+        {
+            using (WindowDriver lab3 = Open("Lab3"))
+            {
+                int start = lab3.Column(CylinderY, Emerald);
+                lab3.Press('z', 20);
+                Assert.True(Math.Abs(lab3.Column(CylinderY, Emerald) - start) > 40);
+                int sphere = lab3.Column(SphereY, Ruby);
+                lab3.Press('b', 3);
+                Assert.Equal(sphere, lab3.Column(SphereY, Ruby));
+            }
+        }
+
+        [Fact]
+        public void ACWOverviewIgnoresTheMovementKeysThatMoveTheFirstPersonView()
+        {
+            using (WindowDriver acw = Open("ACW"))
+            {
+                int start = acw.Column(SphereY, Ruby);
+                acw.Press('l', 1);
+                Assert.False(acw.Is(SphereX, SphereY, Ruby));
+                int overview = acw.Column(OverviewSphereY, Ruby);
+                Assert.True(Math.Abs(overview - OverviewSphereX) < 5, overview.ToString());
+                foreach (char key in "wsadqe")
+                {
+                    acw.Press(key, 20);
+                    Assert.Equal(overview, acw.Column(OverviewSphereY, Ruby));
+                }
+                acw.Press('l', 1);
+                Assert.Equal(start, acw.Column(SphereY, Ruby));
+                acw.Press('a', 20);
+                Assert.True(acw.Column(SphereY, Ruby) > start + 40);
+            }
+        }
+
+        [Fact]
+        public void ACWCylinderSwingsTheSphere()
+        {
+            using (WindowDriver acw = Open("ACW"))
+            {
+                int start = acw.Column(SphereY, Ruby);
+                acw.Press('c', 20);
+                Assert.True(Math.Abs(acw.Column(SphereY, Ruby) - start) > 40);
+            }
+        }
+
         [Theory]
         [InlineData("Lab3")]
         [InlineData("ACW")]

@@ -485,9 +485,9 @@ namespace Labs.Lab3 {
 			GL.DrawElements(PrimitiveType.Triangles, mCylinderModel.Indices.Length, DrawElementsType.UnsignedInt, 0);
 
 			// setup a matrix that gives spins on the sphere connected to the cylinder
-			Matrix4 secondModel = Matrix4.CreateRotationY(42.0f) * mCylinModel * mMysModel;
+			Matrix4 secondModel = Matrix4.CreateRotationY(42.0f) * mMysModel * mCylinModel;
 			uniform_model = GL.GetUniformLocation(mShader.ShaderProgramID, "uModel");
-			// A fixed 42-radian Y rotation, then the cylinder's matrix, then mMysModel. The ground
+			// A fixed 42-radian Y rotation, then mMysModel, then the cylinder's matrix. The ground
 			// matrix is not included, so 'z'/'x' do not move this model. Before any key press its
 			// origin is at (-0.2, 3, -9.85).
 			GL.UniformMatrix4(uniform_model, true, ref secondModel);
