@@ -101,9 +101,13 @@ namespace Labs.Tests
             using (WindowDriver lab3 = Open("Lab3"))
             {
                 int start = lab3.Column(CylinderY, Emerald);
+                int sphereStart = lab3.Column(SphereY, Ruby);
                 lab3.Press('z', 20);
-                Assert.True(Math.Abs(lab3.Column(CylinderY, Emerald) - start) > 40);
+                int turned = lab3.Column(CylinderY, Emerald) - start;
+                Assert.True(Math.Abs(turned) > 40);
                 int sphere = lab3.Column(SphereY, Ruby);
+                // The sphere goes round with the cylinder and stays above it.
+                Assert.True(Math.Abs(sphere - sphereStart - turned) < 10, turned + " " + (sphere - sphereStart));
                 lab3.Press('b', 3);
                 Assert.Equal(sphere, lab3.Column(SphereY, Ruby));
             }
@@ -132,13 +136,16 @@ namespace Labs.Tests
         }
 
         [Fact]
-        public void ACWCylinderSwingsTheSphere()
+        public void ACWCylinderAndFloorSwingTheSphere()
         {
             using (WindowDriver acw = Open("ACW"))
             {
                 int start = acw.Column(SphereY, Ruby);
                 acw.Press('c', 20);
-                Assert.True(Math.Abs(acw.Column(SphereY, Ruby) - start) > 40);
+                int swung = acw.Column(SphereY, Ruby);
+                Assert.True(Math.Abs(swung - start) > 40);
+                acw.Press('z', 20);
+                Assert.True(Math.Abs(acw.Column(SphereY, Ruby) - swung) > 40);
             }
         }
 

@@ -690,9 +690,11 @@ namespace Labs.ACW
             GL.DrawElements(BeginMode.Triangles, mCylinderModel.Indices.Length, DrawElementsType.UnsignedInt, 0);
 
             // The model is placed relative to mCylinModel, so c/v turns it along with the
-            // cylinder. The Y rotation is a fixed constant, not angle, so this model does not spin
-            // on its own.
-            Matrix4 mMysTemp = Matrix4.CreateRotationY(42f)*mMysModel * mCylinModel;
+            // cylinder. mMysModel * mCylinModel already holds the floor's offset, so only the
+            // floor's turn about its centre is added, which carries the model round with the
+            // cylinder on z/x. The Y rotation is a fixed constant, not angle, so this model does
+            // not spin on its own.
+            Matrix4 mMysTemp = Matrix4.CreateRotationY(42f)*mMysModel * mCylinModel * Matrix4.CreateTranslation(-mGroundModel.ExtractTranslation()) * mGroundModel;
             modelLocation = GL.GetUniformLocation(mShader.ShaderProgramID, "uModel");
             GL.UniformMatrix4(modelLocation, true, ref mMysTemp);
             RubyMaterial();

@@ -485,11 +485,12 @@ namespace Labs.Lab3 {
 			GL.DrawElements(PrimitiveType.Triangles, mCylinderModel.Indices.Length, DrawElementsType.UnsignedInt, 0);
 
 			// setup a matrix that gives spins on the sphere connected to the cylinder
-			Matrix4 secondModel = Matrix4.CreateRotationY(42.0f) * mMysModel * mCylinModel;
+			Matrix4 secondModel = Matrix4.CreateRotationY(42.0f) * mMysModel * mCylinModel * Matrix4.CreateTranslation(-mGroundModel.ExtractTranslation()) * mGroundModel;
 			uniform_model = GL.GetUniformLocation(mShader.ShaderProgramID, "uModel");
-			// A fixed 42-radian Y rotation, then mMysModel, then the cylinder's matrix. The ground
-			// matrix is not included, so 'z'/'x' do not move this model. Before any key press its
-			// origin is at (-0.2, 3, -9.85).
+			// A fixed 42-radian Y rotation, then mMysModel, then the cylinder's matrix. These
+			// already hold the ground's offset, so only the ground's turn about its centre is
+			// added, and 'z'/'x' carry this model round with the cylinder. Before any key press
+			// its origin is at (-0.2, 3, -9.85).
 			GL.UniformMatrix4(uniform_model, true, ref secondModel);
 
 			rubyMaterial();
