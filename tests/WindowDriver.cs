@@ -35,7 +35,8 @@ namespace Labs.Tests
         }
 
         /// <summary>
-        /// Draws two frames, since Lab3 sets its light after drawing, and keeps the second.
+        /// Draws two frames and keeps the second, since after a resize the back buffer takes its
+        /// new size only at the next swap.
         /// </summary>
         public void Draw()
         {

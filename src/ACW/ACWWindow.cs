@@ -195,6 +195,7 @@ namespace Labs.ACW
 
             // Clean up Bitmap
             TextureBitmap.UnlockBits(TextureData);
+            TextureBitmap.Dispose();
 
             // This starting view is also used when switching back from the overview camera.
             mView = Matrix4.CreateTranslation(1f, -2f, 1f);
@@ -730,6 +731,11 @@ namespace Labs.ACW
             GL.DeleteVertexArrays(mVAO_IDs.Length, mVAO_IDs);
             GL.DeleteBuffers(aVBO_IDs.Length, aVBO_IDs);
             GL.DeleteVertexArrays(aVAO_IDs.Length, aVAO_IDs);
+            GL.DeleteBuffers(cubeVBO_IDs.Length, cubeVBO_IDs);
+            GL.DeleteVertexArray(cubeVAO_IDs);
+            GL.DeleteBuffers(pyramidVBO_IDs.Length, pyramidVBO_IDs);
+            GL.DeleteVertexArray(pyramidVAO_IDs);
+            GL.DeleteTexture(mTexture_ID);
             mShader.Delete();
             mTexture.Delete();
             base.OnUnload(e);

@@ -460,6 +460,9 @@ namespace Labs.Lab3 {
 
             GL.Clear(ClearBufferMask.ColorBufferBit | ClearBufferMask.DepthBufferBit);
 
+			// set the light properties
+			FragLight();
+
             // draw the model
             // set the uniform and draw the square (with 4 vertices)
             int uniform_model = GL.GetUniformLocation(mShader.ShaderProgramID, "uModel");
@@ -502,10 +505,6 @@ namespace Labs.Lab3 {
 			// or unbind so that some other function doesn't do something crazy to our VAO
 			GL.BindVertexArray(0);
 
-			// set the light properties
-			FragLight();
-            // The light uniforms set just above stay in the program. They light the next frame's
-            // draws, not the ones already issued this frame.
             SwapBuffers();
         }
 
