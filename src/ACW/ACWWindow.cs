@@ -456,7 +456,7 @@ namespace Labs.ACW
             GL.Uniform1(shininessLocation, shininess);
         }
 
-        private void Turquoisemat()
+        private void TurquoiseMaterial()
         {
             int ambientReflectivityLocation = GL.GetUniformLocation(mShader.ShaderProgramID,
                                                                     "uMaterial.AmbientReflectivity");
@@ -675,7 +675,7 @@ namespace Labs.ACW
             Matrix4 mPyra = mPyramidModel * Matrix4.CreateRotationY(angle);
             modelLocation = GL.GetUniformLocation(mShader.ShaderProgramID, "uModel");
             GL.UniformMatrix4(modelLocation, true, ref mPyra);
-            Turquoisemat();
+            TurquoiseMaterial();
             GL.BindVertexArray(pyramidVAO_IDs);
             GL.DrawArrays(PrimitiveType.Triangles, 0, 18);
 
