@@ -10,9 +10,9 @@ namespace Labs.ACW
     public class ACWWindow : GameWindow
     {
         private int[] cubeVBO_IDs = new int[3];
-        private int cubeVAO_IDs;
+        private int cubeVAO_ID;
         private int[] pyramidVBO_IDs = new int[3];
-        private int pyramidVAO_IDs;
+        private int pyramidVAO_ID;
         private int[] mVBO_IDs = new int[3];
         private int[] mVAO_IDs = new int[2];
         private int[] aVBO_IDs = new int[3];
@@ -137,8 +137,8 @@ namespace Labs.ACW
 							  1, -1, -1, 0.5f, 0.5f, 0.5f,   1, -1, 1, 0.5f, 0.5f, 0.5f,   -1, -1, 1, 0.5f, 0.5f, 0.5f
             };
 
-            pyramidVAO_IDs = GL.GenVertexArray();
-            GL.BindVertexArray(pyramidVAO_IDs);
+            pyramidVAO_ID = GL.GenVertexArray();
+            GL.BindVertexArray(pyramidVAO_ID);
 
             GL.BindBuffer(BufferTarget.ArrayBuffer, pyramidVBO_IDs[0]);
             GL.BufferData(BufferTarget.ArrayBuffer,
@@ -281,10 +281,10 @@ namespace Labs.ACW
             // Unbinding here keeps the cube setup below from changing the model's VAO.
             GL.BindVertexArray(0);
 
-            cubeVAO_IDs = GL.GenVertexArray();
+            cubeVAO_ID = GL.GenVertexArray();
             GL.GenBuffers(mVBO_IDs.Length, mVBO_IDs);
 
-            GL.BindVertexArray(cubeVAO_IDs);
+            GL.BindVertexArray(cubeVAO_ID);
 
             GL.BindBuffer(BufferTarget.ArrayBuffer, cubeVBO_IDs[0]);
             GL.BufferData(BufferTarget.ArrayBuffer,
@@ -676,7 +676,7 @@ namespace Labs.ACW
             modelLocation = GL.GetUniformLocation(mShader.ShaderProgramID, "uModel");
             GL.UniformMatrix4(modelLocation, true, ref mPyra);
             TurquoiseMaterial();
-            GL.BindVertexArray(pyramidVAO_IDs);
+            GL.BindVertexArray(pyramidVAO_ID);
             GL.DrawArrays(PrimitiveType.Triangles, 0, 18);
 
             // The cylinder's own matrix comes first and the floor's matrix second, so turning the
@@ -709,7 +709,7 @@ namespace Labs.ACW
             modelLocation = GL.GetUniformLocation(mShader.ShaderProgramID, "uModel");
             GL.UniformMatrix4(modelLocation, true, ref mPyra);
             GoldMaterial();
-            GL.BindVertexArray(cubeVAO_IDs);
+            GL.BindVertexArray(cubeVAO_ID);
             GL.DrawElements(BeginMode.Triangles, cubeModel.Indices.Length, DrawElementsType.UnsignedInt, 0);
 
             GL.BindVertexArray(0);
@@ -732,9 +732,9 @@ namespace Labs.ACW
             GL.DeleteBuffers(aVBO_IDs.Length, aVBO_IDs);
             GL.DeleteVertexArrays(aVAO_IDs.Length, aVAO_IDs);
             GL.DeleteBuffers(cubeVBO_IDs.Length, cubeVBO_IDs);
-            GL.DeleteVertexArray(cubeVAO_IDs);
+            GL.DeleteVertexArray(cubeVAO_ID);
             GL.DeleteBuffers(pyramidVBO_IDs.Length, pyramidVBO_IDs);
-            GL.DeleteVertexArray(pyramidVAO_IDs);
+            GL.DeleteVertexArray(pyramidVAO_ID);
             GL.DeleteTexture(mTexture_ID);
             mShader.Delete();
             mTexture.Delete();
