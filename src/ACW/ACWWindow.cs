@@ -21,7 +21,7 @@ namespace Labs.ACW
         private int tVAO_ID;
 
         ShaderUtility mShader;
-        ShaderUtility mTexture;
+        ShaderUtility mTextureShader;
         ModelUtility cubeModel;
         ModelUtility mCylinderModel;
         ModelUtility mMysteryModel;
@@ -63,7 +63,7 @@ namespace Labs.ACW
             GL.Enable(EnableCap.CullFace);
 
             cubeModel = ModelUtility.LoadModel("Utility/Models/lab22model.sjg");
-            mTexture = new ShaderUtility("ACW/Shaders/vTexture.vert", "ACW/Shaders/fTexture.frag");
+            mTextureShader = new ShaderUtility("ACW/Shaders/vTexture.vert", "ACW/Shaders/fTexture.frag");
             mShader = new ShaderUtility("ACW/Shaders/vPassThrough.vert", "ACW/Shaders/fLighting.frag");
 
             // Uniform calls act on the program in use, so this must come before any uniform is
@@ -737,7 +737,7 @@ namespace Labs.ACW
             GL.DeleteVertexArray(pyramidVAO_ID);
             GL.DeleteTexture(mTexture_ID);
             mShader.Delete();
-            mTexture.Delete();
+            mTextureShader.Delete();
             base.OnUnload(e);
         }
         public class Globals
