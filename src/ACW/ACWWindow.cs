@@ -705,9 +705,9 @@ namespace Labs.ACW
             // The three rotations come before mCubeModel, so the cube tumbles about its own centre
             // and then moves to (1, 2, -9). Swapping the order would make it swing around the
             // origin instead.
-            mPyra = Matrix4.CreateRotationX(angle) * Matrix4.CreateRotationY(angle) * Matrix4.CreateRotationZ(angle) * mCubeModel;
+            Matrix4 mCube = Matrix4.CreateRotationX(angle) * Matrix4.CreateRotationY(angle) * Matrix4.CreateRotationZ(angle) * mCubeModel;
             modelLocation = GL.GetUniformLocation(mShader.ShaderProgramID, "uModel");
-            GL.UniformMatrix4(modelLocation, true, ref mPyra);
+            GL.UniformMatrix4(modelLocation, true, ref mCube);
             GoldMaterial();
             GL.BindVertexArray(cubeVAO_ID);
             GL.DrawElements(BeginMode.Triangles, cubeModel.Indices.Length, DrawElementsType.UnsignedInt, 0);
