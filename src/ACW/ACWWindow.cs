@@ -335,11 +335,11 @@ namespace Labs.ACW
             mCubeModel = Matrix4.CreateTranslation(1f, 2f, -9f);
 
             mPyramidModel = Matrix4.CreateTranslation(-2f, 1f, -5f);
-            getEyePosition();
+            setEyePosition();
             base.OnLoad(e);
         }
         
-        private void getEyePosition()
+        private void setEyePosition()
         {
             int eyePosition = GL.GetUniformLocation(mShader.ShaderProgramID, "uEyePosition");
 

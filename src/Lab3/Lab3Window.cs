@@ -205,11 +205,11 @@ namespace Labs.Lab3 {
 
 			// This uploads a vec4 to uEyePosition, so it must run after the upload above for its
 			// value to be the one kept.
-			getEyePosition ();
+			setEyePosition ();
 			base.OnLoad(e);
         }
 
-		private void getEyePosition () {
+		private void setEyePosition () {
 			// for setting the view's position at the top
 
 			// load up our eye position
