@@ -252,18 +252,18 @@ namespace Labs.Lab3 {
 
 			// set the Ambient light - Ambient Light
 			int uniform_ambientlight = GL.GetUniformLocation ( mShader.ShaderProgramID, "uLight.AmbientLight");
-			Vector3 amb_position = new Vector3 ( 0.35f, 0.35f, 0.35f );
-			GL.Uniform3( uniform_ambientlight, amb_position );
+			Vector3 ambient_light = new Vector3 ( 0.35f, 0.35f, 0.35f );
+			GL.Uniform3( uniform_ambientlight, ambient_light );
 
 			// set the Diffuse light - Diffuse Light
 			int uniform_diffuselight = GL.GetUniformLocation ( mShader.ShaderProgramID, "uLight.DiffuseLight");
-			Vector3 diff_position = new Vector3 ( 1.0f, 1.0f, 1.0f );
-			GL.Uniform3( uniform_diffuselight, diff_position );
+			Vector3 diffuse_light = new Vector3 ( 1.0f, 1.0f, 1.0f );
+			GL.Uniform3( uniform_diffuselight, diffuse_light );
 
 			// set the Specular light - Specular Light
 			int uniform_specularlight = GL.GetUniformLocation ( mShader.ShaderProgramID, "uLight.SpecularLight");
-			Vector3 spec_position = new Vector3 ( 0.8f, 0.8f, 0.8f );
-			GL.Uniform3( uniform_specularlight, spec_position );
+			Vector3 specular_light = new Vector3 ( 0.8f, 0.8f, 0.8f );
+			GL.Uniform3( uniform_specularlight, specular_light );
 		}
 
 		/// <summary>
