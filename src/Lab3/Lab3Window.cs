@@ -445,9 +445,6 @@ namespace Labs.Lab3 {
             }
             if (e.KeyChar == 'b') {
                 // rotate the mystery model
-				Vector3 translation = mMysModel.ExtractTranslation();
-				Matrix4 back = Matrix4.CreateTranslation (-0.2f, 2.0f, -4.85f);
-
 				// Pre-multiplying rotates the model about its own local Y axis before its
 				// translation, by 0.5 radians per press.
 				mMysModel = Matrix4.CreateRotationY(0.5f) * mMysModel;
