@@ -501,7 +501,7 @@ namespace Labs.ACW
                 int projLocation = GL.GetUniformLocation(mShader.ShaderProgramID, "uProjection");
                 // The field of view is 1 radian, and depth is clipped to between 0.5 and 25 units.
                 // The aspect ratio follows the window, so an 800x600 window gives 1.333.
-                Matrix4 projection = Matrix4.CreatePerspectiveFieldOfView(1f, (float)ClientRectangle.Width / (float)ClientRectangle.Height, 0.5f, 25f);
+                Matrix4 projection = Matrix4.CreatePerspectiveFieldOfView(1f, (float)ClientRectangle.Width / ClientRectangle.Height, 0.5f, 25f);
                 GL.UniformMatrix4(projLocation, true, ref projection);
             }
 
@@ -652,7 +652,7 @@ namespace Labs.ACW
             // Elapsed ticks divided by Stopwatch.Frequency gives the seconds since the last frame.
             // At 60 frames per second each step is about 0.0167, so angle (in radians) grows by
             // one full turn, 6.28, in about 6.3 seconds whatever the frame rate.
-            float deltaTime = (float)watch.ElapsedTicks / (float)Stopwatch.Frequency;
+            float deltaTime = (float)watch.ElapsedTicks / Stopwatch.Frequency;
             watch.Restart();
             angle += deltaTime;
 

@@ -354,7 +354,7 @@ namespace Labs.Lab3 {
                 // Geometry outside 0.5..25 units from the camera is clipped.
                 Matrix4 projMatrix = Matrix4.CreatePerspectiveFieldOfView(
                     1.0f,                                                           // vertical FOV
-                    (float)ClientRectangle.Width / (float)ClientRectangle.Height,   // aspect ratio
+                    (float)ClientRectangle.Width / ClientRectangle.Height,          // aspect ratio
                     0.5f,                                                           // near distance
                     25.0f                                                            // far distance
                     );
