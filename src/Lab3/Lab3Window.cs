@@ -112,12 +112,12 @@ namespace Labs.Lab3 {
 
 			GL.EnableVertexAttribArray( vert_attrib );
 			// Interleaved layout is 6 floats per vertex, position then normal, so the stride is
-			// 0x18 = 24 bytes.
-			GL.VertexAttribPointer( vert_attrib, 3, VertexAttribPointerType.Float, false, 0x18, 0 );
+			// 24 bytes.
+			GL.VertexAttribPointer( vert_attrib, 3, VertexAttribPointerType.Float, false, 24, 0 );
 
 			GL.EnableVertexAttribArray( normal );
-			// Normals start after the three position floats, at byte offset 0xC = 12.
-			GL.VertexAttribPointer( normal, 3, VertexAttribPointerType.Float, false, 0x18, 0xC );
+			// Normals start after the three position floats, at byte offset 12.
+			GL.VertexAttribPointer( normal, 3, VertexAttribPointerType.Float, false, 24, 12 );
 
 			// load up our transformation matrix
 			mView = Matrix4.CreateTranslation(1.0f, -2.0f, 1.0f) ;
@@ -153,10 +153,10 @@ namespace Labs.Lab3 {
 			GL.EnableVertexAttribArray( vert_attrib );
 			// Same 24-byte stride and 12-byte normal offset as the ground. The model files must
 			// use this interleaving.
-			GL.VertexAttribPointer( vert_attrib, 3, VertexAttribPointerType.Float, false, 0x18, 0 );
+			GL.VertexAttribPointer( vert_attrib, 3, VertexAttribPointerType.Float, false, 24, 0 );
 
 			GL.EnableVertexAttribArray(normal);
-			GL.VertexAttribPointer(normal, 3, VertexAttribPointerType.Float, false, 0x18, 0xC);
+			GL.VertexAttribPointer(normal, 3, VertexAttribPointerType.Float, false, 24, 12);
 
 			// Unbinding keeps later buffer binds from being recorded into the cylinder's VAO.
 			GL.BindVertexArray( 0 );
@@ -186,10 +186,10 @@ namespace Labs.Lab3 {
             // note: we bind the EBO here when we bound our VAO (as the VAO is maintaining the binding), 
             // so we don't have to explicitly bind the EBO anywhere else
             GL.EnableVertexAttribArray(vert_attrib);
-            GL.VertexAttribPointer(vert_attrib, 3, VertexAttribPointerType.Float, false, 0x18, 0);
+            GL.VertexAttribPointer(vert_attrib, 3, VertexAttribPointerType.Float, false, 24, 0);
 
             GL.EnableVertexAttribArray(normal);
-            GL.VertexAttribPointer(normal, 3, VertexAttribPointerType.Float, false, 0x18, 0xC);
+            GL.VertexAttribPointer(normal, 3, VertexAttribPointerType.Float, false, 24, 12);
 
             // Unbinding here stops later ElementArrayBuffer binds from replacing this VAO's index
             // buffer.
